@@ -51,15 +51,15 @@ public class UpdateScript : MonoBehaviour
             return;
         }
         UpdateMode();
-        List<UpdateScriptSupport> ooo = new List<UpdateScriptSupport>();
+        List<UpdateScriptSupport> needed = new List<UpdateScriptSupport>();
         foreach (UpdateScriptSupport item in items)
         {
             if (item.Work())
             {
-                ooo.Add(item);
+                needed.Add(item);
             }
         }
-        items = ooo;
+        items = needed;
     }
     public void ChangeMode(int ind_but)
     {
