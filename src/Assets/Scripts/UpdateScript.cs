@@ -248,8 +248,7 @@ public class UpdateScriptSupport
         try
         {
             if (!Check()) return false;
-            bool yes = SetUpParameters();
-            if (!yes) return true;
+            if (!SetUpParameters()) return true;
             draw(ref parameters, lineRenderer, gameObject, types, ref other);
             whatIsThat.standardPoints = standardPointsGetter(ref parameters, types);
             if (lineRenderer != null)
