@@ -136,7 +136,7 @@ public class UpdateScriptSupport
         DrawFuncDelegat draw,
         GetObjectType[] types,
         GetStandardPointsDelegat standardPointsGetter,
-        GetObjectType name,
+        GetObjectType what,
         GameObject[] gameObjects,
         InitFuncDelegat init)
     {
@@ -157,7 +157,7 @@ public class UpdateScriptSupport
         meshCollider = gameObject.GetComponent<MeshCollider>();
         this.standardPointsGetter = standardPointsGetter;
         this.whatIsThat = gameObject.GetComponent<WhatIsThat>();
-        this.whatIsThat.what = name;
+        this.whatIsThat.what = what;
         this.other = new object[0];
         init(ref parameters, lineRenderer, this.gameObject, this.types, ref other, this.gameObjects);
         Work();
